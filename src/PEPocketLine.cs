@@ -1,0 +1,7 @@
+using UnityEngine;
+public class PEPocketLine : MonoBehaviour {
+    public int targetIndex;
+    
+	void Start () {
+	}
+}
