@@ -1,0 +1,15 @@
+using System;
+
+Player.Boot(args.Length > 0 ? int.Parse(args[0]) : 0);
+string line;
+while ((line = Console.ReadLine()) != null)
+{
+    try
+    {
+        Player.Run(line);
+    }
+    catch (Exception e)
+    {
+        Console.WriteLine("error: " + e.Message);
+    }
+}
