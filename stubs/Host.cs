@@ -61,8 +61,7 @@ namespace UnityEngine
 
         public static void Frame(float dt)
         {
-            Time.unscaledDeltaTime = dt;
-            Time.deltaTime = dt * Time.timeScale;
+            var scaledDt = dt * Time.timeScale;
             var routines = _coroutines.ToList();
             var live = _objects.SelectMany(go => go.components.OfType<MonoBehaviour>()).Where(b => b.awake && Running(b)).ToList();
             foreach (var b in live.Where(b => !b.started))
@@ -74,9 +73,9 @@ namespace UnityEngine
             foreach (var c in routines)
                 if (_coroutines.Contains(c) && (!Running(c.owner) || !c.routine.MoveNext())) _coroutines.Remove(c);
             foreach (var timer in _timers.ToList())
-                if ((timer.left -= Time.deltaTime) <= 0 && _timers.Remove(timer)) timer.run();
-            LeanTween.Update(Time.deltaTime, dt);
-            Physics2D.Step(Time.deltaTime);
+                if ((timer.left -= scaledDt) <= 0 && _timers.Remove(timer)) timer.run();
+            LeanTween.Update(scaledDt, dt);
+            Physics2D.Step(scaledDt);
             foreach (var go in _dying.ToList()) Remove(go);
             _dying.Clear();
             if (_nextScene >= 0) SwitchScene();
@@ -206,10 +205,9 @@ namespace UnityEngine
                 }
         }
 
-        internal static Coroutine StartCoroutine(MonoBehaviour owner, IEnumerator routine)
+        internal static void StartCoroutine(MonoBehaviour owner, IEnumerator routine)
         {
             if (routine.MoveNext()) _coroutines.Add((owner, routine));
-            return new Coroutine();
         }
 
         internal static void StopCoroutine(IEnumerator routine) => _coroutines.RemoveAll(c => c.routine == routine);
@@ -248,8 +246,6 @@ namespace UnityEngine
     public static class Time
     {
         public static float timeScale = 1;
-        public static float deltaTime { get; internal set; }
-        public static float unscaledDeltaTime { get; internal set; }
     }
 
     public static class Input

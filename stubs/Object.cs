@@ -98,13 +98,11 @@ namespace UnityEngine
     {
         internal bool awake, started;
 
-        public Coroutine StartCoroutine(IEnumerator routine) => Host.StartCoroutine(this, routine);
+        public void StartCoroutine(IEnumerator routine) => Host.StartCoroutine(this, routine);
         public void StopCoroutine(IEnumerator routine) => Host.StopCoroutine(routine);
         public void Invoke(string method, float time) => Host.Invoke(this, method, time);
         public static void print(object message) => Console.WriteLine(message);
     }
-
-    public class Coroutine { }
 
     public class Transform : Component, IEnumerable
     {
