@@ -1,5 +1,5 @@
-// A stand-in Unity player: it registers the scenes, loads scene 0 (or the one asked for), runs frames of 1/60 s and turns each
-// command into the player's taps, as Unity and its event system would.
+// A stand-in Unity player: it registers the scenes, loads scene 0 (or the one asked for), runs frames
+// of 1/60 s and turns each command into the player's taps, as Unity and its event system would.
 using System;
 using System.Globalization;
 using System.Linq;

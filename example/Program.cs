@@ -1,3 +1,4 @@
+// The start: the stand-in Unity player takes one command a line from standard input (see README).
 using System;
 
 Player.Boot(args.Length > 0 ? int.Parse(args[0]) : 0);
