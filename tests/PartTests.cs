@@ -1,6 +1,5 @@
 using System.Collections.Generic;
 using System.IO;
-using System.Linq;
 using System.Runtime.Serialization;
 using System.Runtime.Serialization.Formatters.Binary;
 using UnityEngine;
@@ -70,6 +69,6 @@ public class PartTests : GameTest
         Player.Wait(0.5f);
         ball.GetComponent<Rigidbody2D>().velocity = new Vector2(-10, 0);
         Player.Wait(0.5f);
-        Assert.Single(Output.Split('\n').Where(line => line.StartsWith("line:")));
+        Assert.Single(Output.Split('\n'), line => line.StartsWith("line:"));
     }
 }
