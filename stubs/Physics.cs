@@ -64,7 +64,7 @@ namespace UnityEngine
             var bodyB = b.GetComponent<Rigidbody2D>();
             if (bodyA == null && bodyB == null) return;
             Vector2 d = b.transform.position - a.transform.position;
-            if (d.magnitude >= a.radius * a.transform.localScale.x + b.radius * b.transform.localScale.x)
+            if (d.magnitude >= Radius(a) + Radius(b))
             {
                 _touching.Remove((a, b));
                 return;
@@ -78,10 +78,12 @@ namespace UnityEngine
             }
             if (bodyA != null && bodyB != null) (bodyA.velocity, bodyB.velocity) = (bodyB.velocity, bodyA.velocity);
             var n = d.normalized;
-            var point = (Vector2)a.transform.position + n * a.radius * a.transform.localScale.x;
+            var point = (Vector2)a.transform.position + n * Radius(a);
             Send(a, "OnCollisionEnter2D", new Collision2D { collider = b, contacts = new[] { new ContactPoint2D { point = point, normal = -n } } });
             Send(b, "OnCollisionEnter2D", new Collision2D { collider = a, contacts = new[] { new ContactPoint2D { point = point, normal = n } } });
         }
+
+        static float Radius(CircleCollider2D c) => c.radius * c.transform.localScale.x;
 
         static void Send(Collider2D target, string message, object arg)
         {
