@@ -24,9 +24,10 @@ public static class Player
     {
         var words = line.Split(' ', StringSplitOptions.RemoveEmptyEntries);
         if (words.Length == 0) return;
-        var target = words.Length > 1 ? GameObject.Find(words[1]) : null;
+        var named = words[0] is "click" or "send" or "toggle";
+        var target = named && words.Length > 2 ? GameObject.Find(words[1]) : null;
         var arg = words.Length > 3 ? string.Join(" ", words.Skip(3)) : null;
-        if (words[0] is "click" or "send" or "toggle" && (target == null || words.Length < 3))
+        if (named && target == null)
         {
             Console.WriteLine("no object or method: " + line);
             return;
