@@ -7,7 +7,6 @@ public class FirstScript : MonoBehaviour
     public Button play;
     private void Awake()
     {
-        PlayerPrefs.SetInt("isFirst", 1);
         if (PlayerPrefs.GetInt("isFirst") == 1)
         {
             SceneManager.LoadScene(0);

@@ -78,7 +78,7 @@ public void Load() {
     } else {
         BinaryFormatter bf = new BinaryFormatter();
         bf.Binder = new GameDataBinder();
-        FileStream file = GetFileStream();
+        using FileStream file = GetFileStream();
         // Read the saved file and keep it in this game
         this.data = bf.Deserialize(file) as GameData;
         // stop reading file

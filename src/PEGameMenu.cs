@@ -79,9 +79,8 @@ public class PEGameMenu : MonoBehaviour
     }
     protected LTDescr Content(bool e)
     {
-        // Showing targets destination mapped through this transform; hiding returns to the
-        // position saved in Awake.
-        float y = e ? transform.TransformPoint(destination.position).y : _startPosition.y;
+        // Showing targets destination's position; hiding returns to the position saved in Awake.
+        float y = e ? destination.position.y : _startPosition.y;
         return LeanTween.moveY(content, y, 0.26f).setEaseInOutSine().setIgnoreTimeScale(true);
     }
     #endregion

@@ -34,22 +34,22 @@ public class LaunchTests : GameTest
     }
 
     [Fact]
-    public void TheConsentScreenHandsOverAtOnceWhileItsPlayButtonFollowsTheToggle()
+    public void TheConsentScreenWaitsForPlayWhichFollowsTheToggleAndIsSkippedOnceAgreed()
     {
         SceneManager.LoadScene(2);
         Player.Wait(0);
-        var first = Find<FirstScript>();
-        first.Privace();
-        Run("toggle agree off");
-        Assert.False(first.play.interactable);
-        Assert.EndsWith("scene: Consent\nopen: http://203.0.113.10/x1/askj.html\nscene: Launch\n", Output);
+        Run("toggle agree off", "click first Privace");
+        Assert.False(Find<FirstScript>().play.interactable);
+        Run("toggle agree on");
+        Assert.True(Find<FirstScript>().play.interactable);
+        Assert.EndsWith("scene: Consent\nopen: http://203.0.113.10/x1/askj.html\n", Output);
 
-        Clear();
-        PlayerPrefs.DeleteAll();
-        first.PlayClick();
-        Player.Wait(0);
+        Run("click play PlayClick");
         Assert.Equal(1, PlayerPrefs.GetInt("isFirst"));
-        Assert.EndsWith("scene: Launch\n", Output);
+        Clear();
+        SceneManager.LoadScene(2);
+        Run("wait 0.1");
+        Assert.Contains("scene: Consent\nscene: Launch\n", Output);
     }
 }
 
@@ -182,7 +182,9 @@ public class MenuTests : GameTest
     [Fact]
     public void ThePauseMenuStopsTimeAndItsButtonsWork()
     {
-        Run("click launch Jump", "click menuButton OnMenu", "wait 0.5");
+        Run("click launch Jump");
+        GameObject.Find("menu").transform.position = new Vector3(0, 1);
+        Run("click menuButton OnMenu", "wait 0.5");
         Assert.Contains("activity: ShowPause", Output);
         Assert.Equal(0, Time.timeScale);
         AssertNear(At("menuDestination"), At("menuContent"));
