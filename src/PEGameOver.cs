@@ -1,4 +1,3 @@
-using System;
 using UnityEngine;
 using UnityEngine.SceneManagement;
 using UnityEngine.UI;
@@ -47,7 +46,7 @@ public class PEGameOver : PEGameMenu
         base.Background(false, 0.5f);
         // enable is cleared only once the content tween ends, so the panel stays active while it
         // animates out.
-        base.Content(false).setOnComplete((Action)(() => enable = false));
+        base.Content(false).setOnComplete(() => enable = false);
     }
 
     public void OnPlay()

@@ -326,7 +326,7 @@ public class PEGamePlay : MonoBehaviour
             int multiplier = labels.ScoreForPocketInt(sender.transform);
             // The first shot scores 10 per ball number, later shots use the pocket's multiplier.
             // Ball 5 scores 50 on the first shot, or 15 in a pocket worth 3.
-            int score = (_shotCount <= 1) ? 1*10 : multiplier;
+            int score = (_shotCount <= 1) ? 10 : multiplier;
             _pottedCount += 1;
             gameHud.score += (score * ball.number);
         }
